@@ -182,8 +182,7 @@ public class GameManager : MonoBehaviour
             isDrinkAlreadyTried = false;
         }
         if (tryCounter % Drinks.Length == 0) ShuffleDrinks();
-        // The pick is independent each round, so the same drink can come up again.
-        currentDrink = Drinks[Random.Range(0, Drinks.Length)];
+        currentDrink = Drinks[tryCounter++ % Drinks.Length];
     }
 
     public Sprite SetDrinkSprite()
