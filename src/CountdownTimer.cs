@@ -45,7 +45,7 @@ public class CountdownTimer : MonoBehaviour
 
     void UpdateTimer()
     {
-        if (remainingTime > 0)
+        if (remainingTime > Time.deltaTime)
         {
             remainingTime -= Time.deltaTime;
             UpdateTimerDisplay();
