@@ -220,6 +220,7 @@ public class GameManager : MonoBehaviour
         // A score of 16 or more ends the game with the win hints instead of a new hint.
         if (score > 15)
         {
+            countdownTimer.StopTimer();
             uiManager.ShowHints(false, true);
             uiManager.ShowRestartButton();
         }

@@ -88,6 +88,7 @@ public class GameTests
         var screen = Do("click TryDrink");
         Assert.Contains("Header: Хорошая работа, Олег!\nNoteScore: Счет: 16", screen);
         Assert.Contains("Restart: ЗАНОВО", screen);
+        Assert.Contains("Header: Хорошая работа, Олег!", Do("wait 181"));
     }
 
     [Fact]
