@@ -148,9 +148,8 @@ public class GameManager : MonoBehaviour
     public void RefreshSensors()
     {
         VisionStrength = maxEyeSensorStrength;
-        // 6 and 2 must stay equal to maxSmellSensorStrength and maxTasteSensorStrength.
-        SmellStrength = 6;
-        TasteStrength = 2;
+        SmellStrength = maxSmellSensorStrength;
+        TasteStrength = maxTasteSensorStrength;
     }
 
     public void RefreshEye()
@@ -160,12 +159,12 @@ public class GameManager : MonoBehaviour
 
     public void RefreshSmell()
     {
-        SmellStrength = 6;
+        SmellStrength = maxSmellSensorStrength;
     }
 
     public void RefreshTaste()
     {
-        TasteStrength = 2;
+        TasteStrength = maxTasteSensorStrength;
     }
 
     public void StartRound()
